@@ -478,6 +478,7 @@ namespace Ixlelin.UserPanel
             objRetrieveEntity = new CriteriaRetrieve(typeof(PPOHDTMEntity));
             objCondition = objRetrieveEntity.NewCondition();
             objCondition.Equals("PPO_NO", _Entity.PPO_NO);
+            _DataPermission.TABLE_NAME = "PPOHDTM";
             _DataPermission.UpdateCondition(objCondition);
 
             EntityObject objEntity = Trans.RetrieveEntity(objRetrieveEntity);

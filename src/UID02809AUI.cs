@@ -73,9 +73,9 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID02809AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "PPO_NO";
 					_UID02809AV.ZZPanels["UID02809A", "lookup"] = _UID02809AV.ZZLookup;
-					// The saved column here is the lookup text, not "PPO_NO", so a later ACTIVETAB
-					// puts the search text back into ZZWebOption.
-					_UID02809AV.ZZPanels["UID02809A", "column"] = _UID02809AV.ZZLookup;
+					// The saved column is "PPO_NO", the column searched, so a later ACTIVETAB
+					// puts that column back into ZZWebOption.
+					_UID02809AV.ZZPanels["UID02809A", "column"] = "PPO_NO";
 				}
 			}
 			else if (cDefined_Code == "PICKUP")
