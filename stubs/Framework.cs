@@ -98,7 +98,7 @@ namespace Ixlelin.Framework
         public static readonly string[] PerClick = { "ZZEventArgs", "ZZEventStatus", "ZZEventStage", "ZZEventOpts" };
         /// <summary>Carried from one request to the next in hidden fields.</summary>
         public static readonly string[] Carried = { "ZZLiveBlock", "LOGON_LANG", "ZZVIEW_STATUS_CODE", "ZZVIEW_STAGEU_CODE", "ZZXUID_CODE", "ZZUSQL_CODE" };
-        public Dictionary<string, string> Values = new Dictionary<string, string>();
+        private Dictionary<string, string> Values = new Dictionary<string, string>();
 
         public void OnInit(HttpContext objHttpContext)
         {

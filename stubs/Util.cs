@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Text;
 using System.Web;
 
@@ -56,7 +57,7 @@ namespace Ixlelin.Framework.Util
 
         public string ToDateTimeString(DateTime value)
         {
-            return value == DateTime.MinValue ? "" : value.ToString("yyyy-MM-dd HH:mm:ss");
+            return value == DateTime.MinValue ? "" : value.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
     }
 
