@@ -52,9 +52,7 @@ namespace Ixlelin.Framework.Business
         public bool getBoolean(string code, string defaultValue)
         {
             var rows = Trans.Select("SELECT SETTING_VALUE FROM ZZSETTING WHERE SETTING_CODE = ?", code);
-            var v = new VContexts();
-            v.setValue(code, rows.Count > 0 ? rows[0]["SETTING_VALUE"].ToString() : defaultValue);
-            return v.getBoolean(code);
+            return VContexts.IsTrue(rows.Count > 0 ? rows[0]["SETTING_VALUE"].ToString() : defaultValue);
         }
     }
 

@@ -42,7 +42,13 @@ namespace Ixlelin.Framework
 
         public bool getBoolean(string name)
         {
-            return new[] { "YES", "Y", "1", "TRUE" }.Contains(getValue(name).Trim().ToUpperInvariant());
+            return IsTrue(getValue(name));
+        }
+
+        /// <summary>YES, Y, 1 or TRUE, in any case.</summary>
+        public static bool IsTrue(string value)
+        {
+            return new[] { "YES", "Y", "1", "TRUE" }.Contains((value ?? "").Trim().ToUpperInvariant());
         }
 
         /// <summary>The values as one query string, the form a panel's hidden field carries.</summary>

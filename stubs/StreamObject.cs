@@ -285,9 +285,9 @@ namespace Dot.StreamObject
             return v;
         }
 
-        private string KeyWhere(EntityObject entity, EntityMap map, List<object> values)
+        private string KeyWhere(EntityObject entity, EntityMap map, List<object> values, List<string> keys = null)
         {
-            var keys = PrimaryKeys(map.Table);
+            keys = keys ?? PrimaryKeys(map.Table);
             values.AddRange(keys.Select(k => Value(entity, map.Columns[k])));
             return string.Join(" AND ", keys.Select(k => k + " = ?"));
         }
@@ -303,10 +303,7 @@ namespace Dot.StreamObject
 
         public EntityObject RetrieveEntity(CriteriaRetrieve criteria)
         {
-            int top = criteria.Top;
-            criteria.Top = 1;
             var found = RetrieveEntitys(criteria);
-            criteria.Top = top;
             return found.Count > 0 ? found[0] : null;
         }
 
@@ -343,7 +340,7 @@ namespace Dot.StreamObject
                 var keys = PrimaryKeys(map.Table);
                 var cols = map.Columns.Keys.Where(k => !keys.Contains(k)).ToList();
                 values.AddRange(cols.Select(k => Value(entity, map.Columns[k])));
-                string where = KeyWhere(entity, map, values);
+                string where = KeyWhere(entity, map, values, keys);
                 Write(map, "UPDATE " + map.Table + " SET " + string.Join(", ", cols.Select(k => k + " = ?")) + " WHERE " + where, values);
             }
             else

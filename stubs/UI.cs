@@ -9,9 +9,16 @@ using System.Web;
 using System.Web.UI;
 using Dot.StreamObject;
 using Ixlelin.Framework.Business;
+using static Ixlelin.Framework.UI.Html;
 
 namespace Ixlelin.Framework.UI
 {
+    internal static class Html
+    {
+        /// <summary>A value made safe inside a double-quoted attribute.</summary>
+        public static string Enc(string s) { return HttpUtility.HtmlAttributeEncode(s ?? ""); }
+    }
+
     public class AComponent
     {
         public string Name { get; set; } = "";
@@ -29,7 +36,6 @@ namespace Ixlelin.Framework.UI
         public bool NEW_CELL { get; set; }
         public bool LINE_REVEAL { get; set; }
 
-        protected static string Enc(string s) { return HttpUtility.HtmlAttributeEncode(s ?? ""); }
 
         /// <summary>An input of the type; read-only unless editable (a read-only field is still posted).</summary>
         protected void Input(TextWriter w, string type, bool editable, string more)
@@ -137,7 +143,7 @@ namespace Ixlelin.Framework.UI
         {
             var trans = new StreamContext(DbName);
             foreach (var o in Objects.Where(o => o.STATUS_CODE == "HIDDEN"))
-                w.Write("<input type=\"hidden\" name=\"" + HttpUtility.HtmlAttributeEncode(o.Name) + "\" value=\"" + HttpUtility.HtmlAttributeEncode(o.Text) + "\">");
+                w.Write("<input type=\"hidden\" name=\"" + Enc(o.Name) + "\" value=\"" + Enc(o.Text) + "\">");
             Table(w, "form", Objects.Where(o => o.STATUS_CODE != "HIDDEN").OrderBy(o => o.Index), viewStatus, trans);
             Table(w, "auth", AuthObjects, viewStatus, trans);
         }
@@ -185,7 +191,7 @@ namespace Ixlelin.Framework.UI
         public void Render(TextWriter w)
         {
             foreach (var v in _Values)
-                w.Write("<input type=\"hidden\" name=\"" + HttpUtility.HtmlAttributeEncode(Prefix + v.Key) + "\" value=\"" + HttpUtility.HtmlAttributeEncode(v.Value) + "\">");
+                w.Write("<input type=\"hidden\" name=\"" + Enc(Prefix + v.Key) + "\" value=\"" + Enc(v.Value) + "\">");
         }
     }
 
@@ -203,15 +209,15 @@ namespace Ixlelin.Framework.UI
 
         public void Render(TextWriter w)
         {
-            string name = HttpUtility.HtmlAttributeEncode(Name);
+            string name = Enc(Name);
             if (STATUS_CODE == "HIDDEN")
             {
-                w.Write("<input type=\"hidden\" name=\"" + name + "\" value=\"" + HttpUtility.HtmlAttributeEncode(Items[0].Key) + "\">");
+                w.Write("<input type=\"hidden\" name=\"" + name + "\" value=\"" + Enc(Items[0].Key) + "\">");
                 return;
             }
             w.Write("<select name=\"" + name + "\">");
             foreach (var i in Items)
-                w.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(i.Key) + "\"" + (i.Key == Text ? " selected" : "") + ">" + HttpUtility.HtmlEncode(i.Value) + "</option>");
+                w.Write("<option value=\"" + Enc(i.Key) + "\"" + (i.Key == Text ? " selected" : "") + ">" + HttpUtility.HtmlEncode(i.Value) + "</option>");
             w.Write("</select>");
         }
     }
@@ -303,7 +309,7 @@ namespace Ixlelin.Framework.UI
             foreach (var r in Wxf.Rows.Skip((page - 1) * PageSize).Take(PageSize))
             {
                 w.Write("<tr class=\"row" + (r.PK_DATA == Pointer_Value ? " pointer" : "") + "\" data-args=\"RETRIEVE:PICKUP\" data-status=\"VIEW\" data-opts=\""
-                    + HttpUtility.HtmlAttributeEncode(r.PK_DATA) + "\" onclick=\"zzPost(this)\">");
+                    + Enc(r.PK_DATA) + "\" onclick=\"zzPost(this)\">");
                 foreach (var c in Wxf.Columns) w.Write("<td>" + HttpUtility.HtmlEncode(Convert.ToString(r.Values[c.Name])) + "</td>");
                 w.Write("</tr>");
             }
@@ -347,8 +353,6 @@ namespace Ixlelin.Framework.UI
             _Lookup.Text = request["Txt_Quick_Lookup"] ?? "";
             _Lookup.XWebOption.Text = request[_Lookup.XWebOption.Name] ?? "";
         }
-
-        private static string Enc(string s) { return HttpUtility.HtmlAttributeEncode(s ?? ""); }
 
         public void Render(HtmlTextWriter w)
         {
