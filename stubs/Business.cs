@@ -226,7 +226,8 @@ namespace Ixlelin.Framework.Business
         }
     }
 
-    /// <summary>The next order number for (COMP_CODE, ODTP_CLASS_CODE, ODTP_CODE), from its counter row in ZZHDKEY.</summary>
+    /// <summary>The next order number of the series (ODTP_CLASS_CODE, ODTP_CODE), whichever company, from its
+    /// counter row in ZZHDKEY: the number carries no company, so one series serves them all.</summary>
     public class ZZHDKeyLib : BLogic
     {
         public string COMP_CODE { get; set; } = "";
@@ -236,13 +237,13 @@ namespace Ixlelin.Framework.Business
 
         public void Process()
         {
-            object[] key = { COMP_CODE, ODTP_CLASS_CODE, ODTP_CODE };
-            var rows = Trans.Select("SELECT LAST_NO FROM ZZHDKEY WHERE COMP_CODE = ? AND ODTP_CLASS_CODE = ? AND ODTP_CODE = ?", key);
+            object[] key = { ODTP_CLASS_CODE, ODTP_CODE };
+            var rows = Trans.Select("SELECT LAST_NO FROM ZZHDKEY WHERE ODTP_CLASS_CODE = ? AND ODTP_CODE = ?", key);
             int next = rows.Count == 0 ? 1 : Convert.ToInt32(rows[0]["LAST_NO"]) + 1;
             if (rows.Count == 0)
-                Trans.Execute("INSERT INTO ZZHDKEY (LAST_NO, COMP_CODE, ODTP_CLASS_CODE, ODTP_CODE) VALUES (?, ?, ?, ?)", new object[] { next }.Concat(key).ToArray());
+                Trans.Execute("INSERT INTO ZZHDKEY (LAST_NO, ODTP_CLASS_CODE, ODTP_CODE) VALUES (?, ?, ?)", new object[] { next }.Concat(key).ToArray());
             else
-                Trans.Execute("UPDATE ZZHDKEY SET LAST_NO = ? WHERE COMP_CODE = ? AND ODTP_CLASS_CODE = ? AND ODTP_CODE = ?", new object[] { next }.Concat(key).ToArray());
+                Trans.Execute("UPDATE ZZHDKEY SET LAST_NO = ? WHERE ODTP_CLASS_CODE = ? AND ODTP_CODE = ?", new object[] { next }.Concat(key).ToArray());
             ORD_NO = ODTP_CODE + next.ToString().PadLeft(Math.Max(0, 12 - ODTP_CODE.Length), '0');
         }
     }

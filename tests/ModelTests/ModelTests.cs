@@ -124,6 +124,8 @@ namespace Ixlelin.Tests
             Assert.NotEqual("", e.UZADD_DATE);
             Assert.Equal("S1", Scalar("SELECT ZSECURITY_CODE1 FROM PPOHDTM WHERE PPO_NO = ?", e.PPO_NO));
             Assert.Equal(20L, Scalar("SELECT ZSECURITY_RIGHT FROM PPOHDTM WHERE PPO_NO = ?", e.PPO_NO));
+            Assert.Equal("PO0000000022", Write((m, x) => m.AddNew(x), new UID02809AE { ODTP_CODE = "PO", COMP_CODE = "C02" }).PPO_NO);
+            Assert.Equal("C02", Scalar("SELECT COMP_CODE FROM PPOHDTM WHERE PPO_NO = 'PO0000000022'"));
             Assert.Equal("PX0000000001", Write((m, x) => m.AddNew(x), new UID02809AE { ODTP_CODE = "PX", COMP_CODE = "C02" }).PPO_NO);
         }
 
@@ -137,7 +139,7 @@ namespace Ixlelin.Tests
             var e = Write((m, x) => m.AddNew(x), new UID02809AE { ODTP_CODE = type, COMP_CODE = company });
             Assert.Equal(error, Error(e));
             Assert.Equal(20L, Scalar("SELECT COUNT(*) FROM PPOHDTM"));
-            Assert.Equal(20L, Scalar("SELECT LAST_NO FROM ZZHDKEY WHERE COMP_CODE = 'C01' AND ODTP_CODE = 'PO'"));
+            Assert.Equal(20L, Scalar("SELECT LAST_NO FROM ZZHDKEY WHERE ODTP_CODE = 'PO'"));
         }
 
         [Fact]

@@ -232,11 +232,11 @@ namespace Ixlelin.Tests
             var p = Open().Click("New").Click("Save");
             Assert.Equal("DataConstraint: PPOHDTM", p.Messages.Single().Substring(0, 23));
             Assert.Contains("period closed", p.Messages.Single());
-            Assert.Equal(20L, Sql("SELECT LAST_NO FROM ZZHDKEY WHERE COMP_CODE = 'C01'"));
+            Assert.Equal(20L, Sql("SELECT LAST_NO FROM ZZHDKEY"));
             Sql("DROP TRIGGER closed; CREATE TRIGGER broken BEFORE INSERT ON PPOHDTM BEGIN INSERT INTO MISSING VALUES (1); END");
             p = p.Click("Save");
             Assert.Empty(p.Messages);
-            Assert.Equal(20L, Sql("SELECT LAST_NO FROM ZZHDKEY WHERE COMP_CODE = 'C01'"));
+            Assert.Equal(20L, Sql("SELECT LAST_NO FROM ZZHDKEY"));
             Assert.Equal(20L, Sql("SELECT COUNT(*) FROM PPOHDTM"));
         }
 
