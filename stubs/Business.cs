@@ -36,11 +36,19 @@ namespace Ixlelin.Framework.Business
             ACCESS_AUTH = Row();
         }
 
-        public void AccessCondition(Condition objCondition)
+        /// <summary>Each ZSECURITY_CODEn column with the code that the user's row for TABLE_NAME sets for it.</summary>
+        public Dictionary<string, string> AccessCodes()
         {
             VContexts row = Row();
+            var codes = new Dictionary<string, string>();
             for (int n = 1; n <= 6; n++)
-                if (row.getValue("SECURITY_CODE" + n) != "") objCondition.Equals("ZSECURITY_CODE" + n, row.getValue("SECURITY_CODE" + n));
+                if (row.getValue("SECURITY_CODE" + n) != "") codes["ZSECURITY_CODE" + n] = row.getValue("SECURITY_CODE" + n);
+            return codes;
+        }
+
+        public void AccessCondition(Condition objCondition)
+        {
+            foreach (var c in AccessCodes()) objCondition.Equals(c.Key, c.Value);
         }
 
         public void UpdateCondition(Condition objCondition) { AccessCondition(objCondition); }
@@ -156,7 +164,8 @@ namespace Ixlelin.Framework.Business
         public WebBTNS XWebBTNS { get { return BTNS; } }
     }
 
-    /// <summary>Loads a query's column rows (ZZSQL) into a ZZQLite.</summary>
+    /// <summary>Loads a query's column rows (ZZSQL) into a ZZQLite, limited to the rows that the data permission
+    /// of the user of ZZLiveBlock lets through on each of the query's tables.</summary>
     public class ZZSQLStatement : BLogic
     {
         public string UID_CODE { get; set; } = "";
@@ -166,9 +175,16 @@ namespace Ixlelin.Framework.Business
 
         public void Process(string usql)
         {
+            ZZLOGON_ID = XLiveManagement.getInstance()[ZZLiveBlock].getValue("LOGON_ID");
             oZZQLite = new ZZQLite(Trans, Restrict);
             foreach (var r in Trans.Select("SELECT TABLE_NAME, COLUMN_NAME, LABEL_ID FROM ZZSQL WHERE USQL_CODE = ? ORDER BY ORDINAL", usql))
                 oZZQLite.AttributeMappings.Add(new AttributeMapping { TableName = r["TABLE_NAME"].ToString(), ColumnName = r["COLUMN_NAME"].ToString(), Name = r["LABEL_ID"].ToString() });
+            var permission = new ZZDataPermission { Trans = Trans, ZZLOGON_ID = ZZLOGON_ID };
+            foreach (string table in oZZQLite.AttributeMappings.Select(m => m.TableName).Distinct())
+            {
+                permission.TABLE_NAME = table;
+                foreach (var c in permission.AccessCodes()) oZZQLite.AddXWhereEquals(table + "." + c.Key, c.Value);
+            }
         }
     }
 
@@ -204,6 +220,12 @@ namespace Ixlelin.Framework.Business
             if (list.Count == 0) return;
             _Where.Add("(" + string.Join(" OR ", list.Select(c => c + " LIKE ?")) + ")");
             _Values.AddRange(list.Select(c => (object)("%" + value + "%")));
+        }
+
+        internal void AddXWhereEquals(string column, string value)
+        {
+            _Where.Add(column + " = ?");
+            _Values.Add(value);
         }
 
         public void Make()

@@ -255,6 +255,8 @@ namespace Ixlelin.Framework.UI
         public string VIEW_STAGEU_CODE { get; set; } = "";
         public string ZZEventArgs { get; set; } = "";
         public string Pointer_Value { get; set; } = "";
+        /// <summary>The live block of the request: its user's rights and data permission limit the rows.</summary>
+        public string ZZLiveBlock { get; set; } = "";
         /// <summary>Holds the list's page (PAGE).</summary>
         public VContexts VIEW_STATUS { get; set; } = new VContexts();
         public Wxf Wxf { get; private set; } = new Wxf();
@@ -262,6 +264,7 @@ namespace Ixlelin.Framework.UI
         public void OnInit(HttpContext objHttpContext)
         {
             VIEW_STATUS.setValue("PAGE", objHttpContext.Request[Name + "_PAGE"]);
+            ZZLiveBlock = objHttpContext.Request["ZZLiveBlock"] ?? "";
         }
 
         public void AddXWhereClause(string kind, string columns, string value)
@@ -271,16 +274,18 @@ namespace Ixlelin.Framework.UI
 
         public void Process()
         {
-            var statement = new ZZSQLStatement { Trans = Trans, UID_CODE = UID_CODE };
+            var statement = new ZZSQLStatement { Trans = Trans, UID_CODE = UID_CODE, ZZLiveBlock = ZZLiveBlock };
             statement.Process(USQL_CODE);
             ZZQLite q = statement.oZZQLite;
+            Wxf = new Wxf();
+            Wxf.XDeclareStart();
+            q.AttributeMappings.ForEach(Wxf.XDeclare);
+            // A user without the ACCESS right on the screen is shown the columns and no rows.
+            if (!new ZZDocsPermission { Trans = Trans }.AccessRight(UID_CODE, statement.ZZLOGON_ID, "ACCESS")) return;
             foreach (var f in _Filters) q.AddXWhereClause(f[0], f[1], f[2]);
             q.Make();
             var rows = new QueryRows(Trans) { CommandText = q.SQLStatement };
             rows.Open();
-            Wxf = new Wxf();
-            Wxf.XDeclareStart();
-            q.AttributeMappings.ForEach(Wxf.XDeclare);
             var column = new ZZCOLUMN { Trans = Trans };
             for (; !rows.EOF; rows.MoveNext())
             {

@@ -20,12 +20,15 @@ namespace Ixlelin.Tests
             Directory.CreateDirectory(dir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
             TestDb.Create(Path.Combine(dir, "ixlelin-test.db"));
+            XLiveManagement.getInstance().DbName = "ixlelin";
         }
 
+        /// <summary>The model as the controller joins it: the user's live block and the user.</summary>
         static UID02809AM Model(string logon = "admin")
         {
             var trans = new StreamContext("ixlelin") { Writeable = true };
-            var m = new UID02809AM { Trans = trans, ZZLiveBlock = "T", ZZLOGON_ID = logon };
+            string live = Convert.ToString(Scalar("SELECT LIVE_BLOCK FROM ZZLIVEBLOCK WHERE LOGON_ID = ?", logon));
+            var m = new UID02809AM { Trans = trans, ZZLiveBlock = live, ZZLOGON_ID = logon };
             m.Initialize();
             return m;
         }
@@ -213,6 +216,8 @@ namespace Ixlelin.Tests
             Assert.Equal("PPO_NO:DataNotFd", Error(Write((m, x) => m.Update(x), other, "limited")));
             Assert.Equal("PPO_NO:DataNotFd", Error(Write((m, x) => m.Delete(x), new UID02809AE { PPO_NO = "PO0000000002" }, "limited")));
             Assert.Equal("Order 2", Scalar("SELECT PPO_ODTP_RMKS FROM PPOHDTM WHERE PPO_NO = 'PO0000000002'"));
+            var rows = Write((m, x) => m.Search(new XEventArgs { Top = 10 }, x), new UID02809AE(), "limited").Wxf.Rows;
+            Assert.Equal(Enumerable.Range(0, 10).Select(i => "PO" + (2 * i + 1).ToString("D10")), rows.Select(r => (string)r.Values["lbl_PPO_NO"]));
             Assert.Equal("", Error(Write((m, x) => m.Delete(x), new UID02809AE { PPO_NO = "PO0000000003" }, "limited")));
         }
     }

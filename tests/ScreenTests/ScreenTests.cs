@@ -257,6 +257,8 @@ namespace Ixlelin.Tests
             Assert.Equal(new[] { "NotAddnewRight: UID02809A " }, p.Post("ZZEventArgs", "ADDNEW", "ZZEventStatus", "VIEW").Messages);
             Assert.Equal(20L, Sql("SELECT COUNT(*) FROM PPOHDTM"));
             Assert.Equal("Order 1", Sql("SELECT PPO_ODTP_RMKS FROM PPOHDTM WHERE PPO_NO = 'PO0000000001'"));
+            Assert.Empty(Open("ZZLiveBlock=NOBODY").ListRows);
+            Assert.Equal(Enumerable.Range(0, 10).Select(i => "PO" + (2 * i + 1).ToString("D10")), Open("ZZLiveBlock=LIMITED").ListRows);
         }
 
         [Fact]
