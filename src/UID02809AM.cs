@@ -175,7 +175,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows QRows = new QueryRows(Trans);
             QRows.CommandText = QLite.SQLStatement;
-            QRows.Top = 10;
+            QRows.Top = Args.Restrict;
             QRows.Open();
 
             var Wxf = new Dot.StreamObject.Wxf();

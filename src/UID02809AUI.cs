@@ -242,7 +242,7 @@ namespace Ixlelin.UserPanel
 			catch(LogisticException objException)
 			{
 				// A LogisticException is shown to the user as a business error; any other
-				// exception is only logged and rolled back.
+				// exception is shown with its message below, and both are logged and rolled back.
 				_UID02809AV.Exceptions.Add(objException);
 				ZZTrace.Error(ZFILE_NAME, objException);
 				try
@@ -256,21 +256,24 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception objExp)
 			{
+				_UID02809AV.Exceptions.Add(new LogisticException("UID02809A", "Error", objExp.Message));
 				ZZTrace.Error(ZFILE_NAME, objExp);
-				// A failed rollback is swallowed so the original error stays the one logged and
-				// Close still runs.
+				// A failed rollback is logged after the original error, and Close still runs.
 				try
 				{
 					Trans.RollBack();
 				}
-				catch (Exception)
+				catch (Exception objRollBackExp)
 				{
+					ZZTrace.Error(ZFILE_NAME, objRollBackExp);
 				}
 			}
 			finally
 			{
-				// Runs on every path, including after a commit or a rollback.
-				Trans.Close();
+				// Runs on every path, including after a commit or a rollback; Trans is unset only
+				// when the StreamContext could not be made.
+				if (Trans != null)
+					Trans.Close();
 				ZZTrace.Debug(ZFILE_NAME, "Finally");
 			}
 		}

@@ -191,6 +191,7 @@ namespace Ixlelin.Tests
             var s = new Spliter(wxf.Rows[1].PK_DATA) { Separator = '|', Separatorb = '=', DecodeBase64 = true };
             s.Split();
             Assert.Equal("PO0000000016", s["PPO_NO"]);
+            Assert.Equal(20, Write((m, x) => m.Search(new XEventArgs { Top = 20 }, x), new UID02809AE()).Wxf.Rows.Count);
         }
 
         [Fact]

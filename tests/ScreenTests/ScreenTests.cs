@@ -235,7 +235,8 @@ namespace Ixlelin.Tests
             Assert.Equal(20L, Sql("SELECT LAST_NO FROM ZZHDKEY"));
             Sql("DROP TRIGGER closed; CREATE TRIGGER broken BEFORE INSERT ON PPOHDTM BEGIN INSERT INTO MISSING VALUES (1); END");
             p = p.Click("Save");
-            Assert.Empty(p.Messages);
+            Assert.Contains("no such table", p.Messages.Single());
+            Assert.Equal("ADDNEW", p["ZZVIEW_STATUS_CODE"]);
             Assert.Equal(20L, Sql("SELECT LAST_NO FROM ZZHDKEY"));
             Assert.Equal(20L, Sql("SELECT COUNT(*) FROM PPOHDTM"));
         }
