@@ -284,7 +284,6 @@ namespace Ixlelin.UserPanel
 			// are read from it.
 			_UID02809AV.OnInit(objHttpContext);
 			DbName = _UID02809AV.DbName;
-			DbName = _UID02809AV.DbName;
 			ZZEventArgs = _UID02809AV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02809AV.ZZVIEW_STATUS_CODE;
 			_UID02809AM.ZZLOGON_ID = _UID02809AV.ZZLOGON_ID;
