@@ -180,10 +180,8 @@ namespace Ixlelin.UserPanel
 
             var Wxf = new Dot.StreamObject.Wxf();
             Wxf.XDeclareStart();
-            AttributeMapping Attribute;
-            foreach (var i in (QLite.AttributeMappings))
+            foreach (var Attribute in QLite.AttributeMappings)
             {
-                Attribute = (AttributeMapping)i;
                 Wxf.XDeclare(Attribute);
             }
             Wxf.XDeclareFinal();
@@ -196,9 +194,8 @@ namespace Ixlelin.UserPanel
                 var PK_DATA = "";
                 Wxf.AddNew();
                 int j = 0;
-                foreach (var i in (QLite.AttributeMappings))
+                foreach (var Attribute in QLite.AttributeMappings)
                 {
-                    Attribute = (AttributeMapping)i;
                     object xdata = QRows[j];
                     Wxf[Attribute.Name] = xdata;
 
@@ -272,9 +269,8 @@ namespace Ixlelin.UserPanel
                     R.OrderBy("PPO_NO", ZZOrderByAsc);
                     break;
                 case "LOOKUP":
-                    var ZZTRACE_FILE_NAME = ZFILE_NAME;
-                    ZZTrace.Debug(ZZTRACE_FILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
-                    ZZTrace.Debug(ZZTRACE_FILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"]);
+                    ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
+                    ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"]);
 
                     var ZZConditionList = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
                     var ZZValueList = objEventArgs.Data["LOOKUP_DATA"];
@@ -433,7 +429,7 @@ namespace Ixlelin.UserPanel
             _Entity.UZCHG_DATE = _Convert.ToDateTimeString(oPPOHDTMEntity.ZCHG_DATE);
             _Entity.UZCHG_USER = oPPOHDTMEntity.ZCHG_USER;
             _Entity.USECURITY_CODE1 = oPPOHDTMEntity.ZSECURITY_CODE1;
-            _Entity.USECURITY_CODE2 = oPPOHDTMEntity.ZSECURITY_CODE2; ;
+            _Entity.USECURITY_CODE2 = oPPOHDTMEntity.ZSECURITY_CODE2;
             _Entity.USECURITY_CODE3 = oPPOHDTMEntity.ZSECURITY_CODE3;
             _Entity.USECURITY_CODE4 = oPPOHDTMEntity.ZSECURITY_CODE4;
             _Entity.USECURITY_CODE5 = oPPOHDTMEntity.ZSECURITY_CODE5;
@@ -504,7 +500,7 @@ namespace Ixlelin.UserPanel
                     _Entity.UZCHG_DATE = _Convert.ToDateTimeString(oPPOHDTMEntity.ZCHG_DATE);
                     _Entity.UZCHG_USER = oPPOHDTMEntity.ZCHG_USER;
                     _Entity.USECURITY_CODE1 = oPPOHDTMEntity.ZSECURITY_CODE1;
-                    _Entity.USECURITY_CODE2 = oPPOHDTMEntity.ZSECURITY_CODE2; ;
+                    _Entity.USECURITY_CODE2 = oPPOHDTMEntity.ZSECURITY_CODE2;
                     _Entity.USECURITY_CODE3 = oPPOHDTMEntity.ZSECURITY_CODE3;
                     _Entity.USECURITY_CODE4 = oPPOHDTMEntity.ZSECURITY_CODE4;
                     _Entity.USECURITY_CODE5 = oPPOHDTMEntity.ZSECURITY_CODE5;
@@ -559,8 +555,7 @@ namespace Ixlelin.UserPanel
                     var containers = Trans.RetrieveEntitys(oCriteria);
                     for (var j = 0; j < containers.Count; j++)
                     {
-                        var oPPODTLMEntity = (PPODTLMEntity)containers[j];
-                        Trans.DeleteEntity(oPPODTLMEntity);
+                        Trans.DeleteEntity(containers[j]);
                     }
                 }
                 else
